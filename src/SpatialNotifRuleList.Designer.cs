@@ -87,6 +87,8 @@ namespace ESRI.ArcGIS.JTXUI
             this.lvwSpatialNotifRules.UseCompatibleStateImageBehavior = false;
             this.lvwSpatialNotifRules.View = System.Windows.Forms.View.Details;
             this.lvwSpatialNotifRules.SelectedIndexChanged += new System.EventHandler(this.lvwSpatialNotifRules_SelectedIndexChanged);
+            this.lvwSpatialNotifRules.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.lvwSpatialNotifRules_ColumnClick);
+            this.lvwSpatialNotifRules.DoubleClick += new System.EventHandler(this.lvwSpatialNotifRules_DoubleClick);
             // 
             // clmName
             // 

@@ -171,6 +171,24 @@ namespace ESRI.ArcGIS.JTXUI
 			return;
 		}
 
+		/// <summary>
+		/// Opens the catalog's dataset browser on the workspace's location and gives back the
+		/// dataset picked; false on Cancel.
+		/// </summary>
+		private bool showGxDialog(IJTXDataWorkspaceName ws94, out IGxObject gxObject)
+		{
+			IGxDialog gxDialog = new GxDialogClass();
+			gxDialog.Title = ws94.Name;
+			gxDialog.StartingLocation = m_database.GetDataWorkspace(ws94.DatabaseID).PathName;
+			IEnumGxObject selection;
+			gxObject = null;
+			if (gxDialog.DoModalOpen(Handle.ToInt32(), out selection))
+			{
+				gxObject = selection.Next();
+			}
+			return gxObject != null;
+		}
+
 		private void cmdProperties_Click(object sender, System.EventArgs e)
 		{
 			// Assumes a selection. Properties is enabled only while an item is selected, and
