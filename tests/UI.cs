@@ -45,6 +45,7 @@ namespace ESRI.ArcGIS.JTXUI.Tests
                 {
                     faults.Add("unexpected " + top.GetType().Name);
                     top.DialogResult = DialogResult.Cancel;
+                    top.Hide();
                 }
                 else if (top.GetType().Name == steps.Peek().Kind)
                 {
