@@ -108,6 +108,7 @@ namespace ESRI.ArcGIS.JTXUI
                 if (rk == null)
                     rk = localMachine.OpenSubKey("SOFTWARE\\ESRI\\ArcGIS");
                 string installDir = (string)rk.GetValue("InstallDir");
+                rk.Close();
                 string fileGDBPath = System.IO.Path.Combine(installDir, @"TemplateData\TemplateData.gdb");
                 IWorkspaceFactory pWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass();
 

@@ -164,7 +164,7 @@ namespace ESRI.ArcGIS.JTXUI
 			datasetConfig.WhereConditions = new JTXAttributeConditionSetClass();
 			datasetConfig.ChangeFields = "*";
 			datasetConfig.ChangeCondition = jtxChangeCondition.IgnoreChanges;
-			// The evaluator's collection is changed right away, before OK or Cancel is pressed.
+			// Added to the evaluator's working copy; Cancel puts the original set back.
 			m_datasetEvaluator.DatasetConfigurations.Add(datasetConfig);
 			lstDatasets.Items.Add(new DisplayItem<IJTXDatasetConditionConfiguration>(datasetConfig.Name, datasetConfig));
 			cmdOK.Enabled = true;
@@ -271,18 +271,20 @@ namespace ESRI.ArcGIS.JTXUI
 
 			m_datasetEvaluator = (IJTXMultiDatasetConditionEvaluator) eval;
 
-			// A missing set is replaced with an empty one so that Add in cmdAdd_Click has a
-			// collection to append to.
+			// A missing set is replaced with an empty one so that there is a set to copy below.
 			if (m_datasetEvaluator.DatasetConfigurations == null)
 			{
 				m_datasetEvaluator.DatasetConfigurations = new JTXDatasetConditionConfigurationSetClass();
 			}
 			IJTXDatasetConditionConfigurationSet datasetConfigs = m_datasetEvaluator.DatasetConfigurations;
+			// Add and Delete change a copy of the set, so that Cancel can put the original back.
+			m_datasetEvaluator.DatasetConfigurations = new JTXDatasetConditionConfigurationSetClass();
 
 			int count = datasetConfigs.Count;
 			for (int i = 0; i < count; i++)
 			{
 				IJTXDatasetConditionConfiguration datasetConfig = datasetConfigs[i];
+				m_datasetEvaluator.DatasetConfigurations.Add(datasetConfig);
 				lstDatasets.Items.Add(new DisplayItem<IJTXDatasetConditionConfiguration>(datasetConfig.Name, datasetConfig));
 			}
 
@@ -300,6 +302,7 @@ namespace ESRI.ArcGIS.JTXUI
 				return true;
 			}
 
+			m_datasetEvaluator.DatasetConfigurations = datasetConfigs;
 			return false;
 		}
 		#endregion

@@ -108,7 +108,7 @@ namespace ESRI.ArcGIS.JTXUI.Tests
         }
 
         [Test]
-        public void Add_CancelledInEitherPicker_OrWithNoWorkspace_AddsNothing()
+        public void Add_CancelledInEitherPickerOrInTheEditor_OrWithNoWorkspace_AddsNothing()
         {
             ShowEditor(
                 Click("frmDatasetEvaluator94", "cmdAdd"),
@@ -116,7 +116,15 @@ namespace ESRI.ArcGIS.JTXUI.Tests
                 Click("frmDatasetEvaluator94", "cmdAdd"),
                 Click("frmChooseWorkspace", "cmdOK"),
                 Click("Form", "Cancel"),
+                Click("frmDatasetEvaluator94", "cmdAdd"),
+                Click("frmChooseWorkspace", "cmdOK"),
+                UI.On("Form", f =>
+                {
+                    UI.Find<ListBox>(f, "lstDatasets").SelectedItem = "Roads";
+                    UI.Click(f, "OK");
+                }),
                 Click("frmDatasetEvaluator94", "cmdCancel"));
+            Assert.IsFalse(result);
             Assert.AreEqual(0, evaluator.DatasetConfigurations.Count);
 
             database = new JTXDatabaseClass();
@@ -157,7 +165,7 @@ namespace ESRI.ArcGIS.JTXUI.Tests
         }
 
         [Test]
-        public void Delete_RemovesTheSelectedConfiguration_OKIsDisabledWhenNoneIsLeft()
+        public void Delete_RemovesTheSelectedConfiguration_OKIsDisabledWhenNoneIsLeft_CancelKeepsThem()
         {
             string[] listed = new string[2];
             AddConfigurations("WS1/Roads", "WS1/Parcels");
@@ -173,7 +181,15 @@ namespace ESRI.ArcGIS.JTXUI.Tests
                 UI.Click(f, "cmdCancel");
             }));
             Assert.AreEqual(new[] { "WS1/Roads True WS1/Roads 1", " False" }, listed);
-            Assert.AreEqual(0, evaluator.DatasetConfigurations.Count);
+            Assert.AreEqual("WS1/Roads WS1/Parcels", evaluator.DatasetConfigurations[0].Name + " " + evaluator.DatasetConfigurations[1].Name);
+
+            ShowEditor(OnEditor(f =>
+            {
+                UI.Find<ListBox>(f, "lstDatasets").SelectedIndex = 0;
+                UI.Click(f, "cmdDelete");
+                UI.Click(f, "cmdOK");
+            }));
+            Assert.AreEqual("WS1/Parcels 1", evaluator.DatasetConfigurations[0].Name + " " + evaluator.DatasetConfigurations.Count);
         }
     }
 }
