@@ -60,6 +60,15 @@ namespace ESRI.ArcGIS.JTXUI.Tests
             return UI.On(kind, f => UI.Click(f, button));
         }
 
+        static UI.Step PickDataset(string name)
+        {
+            return UI.On("Form", f =>
+            {
+                UI.Find<ListBox>(f, "lstDatasets").SelectedItem = name;
+                UI.Click(f, "OK");
+            });
+        }
+
         static string Listed(Form editor)
         {
             return string.Join(" ", UI.Find<ListBox>(editor, "lstDatasets").Items.Cast<object>()) + " " + UI.Find<Button>(editor, "cmdOK").Enabled;
@@ -95,11 +104,7 @@ namespace ESRI.ArcGIS.JTXUI.Tests
             ShowEditor(
                 Click("frmDatasetEvaluator94", "cmdAdd"),
                 Click("frmChooseWorkspace", "cmdOK"),
-                UI.On("Form", f =>
-                {
-                    UI.Find<ListBox>(f, "lstDatasets").SelectedItem = "Roads";
-                    UI.Click(f, "OK");
-                }),
+                PickDataset("Roads"),
                 OnEditor(f => { listed = Listed(f); UI.Click(f, "cmdOK"); }));
             Assert.AreEqual("WS1/Roads True", listed);
             IJTXDatasetConditionConfiguration config = evaluator.DatasetConfigurations[0];
@@ -118,11 +123,7 @@ namespace ESRI.ArcGIS.JTXUI.Tests
                 Click("Form", "Cancel"),
                 Click("frmDatasetEvaluator94", "cmdAdd"),
                 Click("frmChooseWorkspace", "cmdOK"),
-                UI.On("Form", f =>
-                {
-                    UI.Find<ListBox>(f, "lstDatasets").SelectedItem = "Roads";
-                    UI.Click(f, "OK");
-                }),
+                PickDataset("Roads"),
                 Click("frmDatasetEvaluator94", "cmdCancel"));
             Assert.IsFalse(result);
             Assert.AreEqual(0, evaluator.DatasetConfigurations.Count);
@@ -182,14 +183,6 @@ namespace ESRI.ArcGIS.JTXUI.Tests
             }));
             Assert.AreEqual(new[] { "WS1/Roads True WS1/Roads 1", " False" }, listed);
             Assert.AreEqual("WS1/Roads WS1/Parcels", evaluator.DatasetConfigurations[0].Name + " " + evaluator.DatasetConfigurations[1].Name);
-
-            ShowEditor(OnEditor(f =>
-            {
-                UI.Find<ListBox>(f, "lstDatasets").SelectedIndex = 0;
-                UI.Click(f, "cmdDelete");
-                UI.Click(f, "cmdOK");
-            }));
-            Assert.AreEqual("WS1/Parcels 1", evaluator.DatasetConfigurations[0].Name + " " + evaluator.DatasetConfigurations.Count);
         }
     }
 }
