@@ -34,10 +34,10 @@ namespace ESRI.ArcGIS.JTXUI
         /// <param name="hook">The hook. </param>
         public override void OnCreate(object hook)
         {
-            IToolbarControl hookActivator = (IToolbarControl) hook;
+            IToolbarControl toolbar = (IToolbarControl) hook;
             // The tool only works on a toolbar whose buddy is a map control; any other hook makes
             // these casts throw.
-            m_mapControl = (IMapControl4) hookActivator.Buddy;
+            m_mapControl = (IMapControl4) toolbar.Buddy;
         }
 
 
@@ -47,9 +47,9 @@ namespace ESRI.ArcGIS.JTXUI
             IRubberBand rubberPolygon = new RubberPolygonClass();
             // TrackNew blocks until the user finishes the polygon, so the code below runs only
             // after drawing ends.
-            IGeometry geo = rubberPolygon.TrackNew(m_mapControl.ActiveView.ScreenDisplay,new SimpleLineSymbolClass() as ISymbol);
-            IPolygon pt = (IPolygon)geo;
-           m_mapControl.CustomProperty = pt as IGeometry;
+            IGeometry geo = rubberPolygon.TrackNew(m_mapControl.ActiveView.ScreenDisplay,new SimpleLineSymbolClass());
+            IPolygon polygon = (IPolygon)geo;
+           m_mapControl.CustomProperty = polygon;
            // Only the foreground phase is redrawn, so the base map layers are not redrawn.
            m_mapControl.Refresh(esriViewDrawPhase.esriViewForeground,null,null);
            

@@ -120,7 +120,7 @@ namespace ESRI.ArcGIS.JTXUI
                 IFeatureLayer pFeatureLayer = new FeatureLayerClass();
                 pFeatureLayer.FeatureClass = pFeatureClass;
                 pFeatureLayer.Name = pFeatureClass.AliasName;
-                mapControl.AddLayer((ILayer)pFeatureLayer, 0);
+                mapControl.AddLayer(pFeatureLayer, 0);
             }
 
             catch { }
@@ -200,13 +200,13 @@ namespace ESRI.ArcGIS.JTXUI
         {
             // Drawing only in this one phase paints the outline once per refresh, on top of the
             // layers.
-            if (e.viewDrawPhase == 32 /*mapControl.esriViewGraphics*/)
+            if (e.viewDrawPhase == (int)esriViewDrawPhase.esriViewForeground)
             {
                 if (this.mapControl.CustomProperty != null)
                 {
                     IDisplay pDisp = (IDisplay)e.display;
                     pDisp.SetSymbol(((ISymbol)m_pFillSymbol));
-                    pDisp.DrawPolygon((IGeometry)((IPolygon)this.mapControl.CustomProperty));
+                    pDisp.DrawPolygon((IPolygon)this.mapControl.CustomProperty);
                 }
             }
         }
