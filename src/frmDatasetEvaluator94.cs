@@ -141,15 +141,15 @@ namespace ESRI.ArcGIS.JTXUI
 		/// </summary>
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-            frmChooseWorkspace ws = new frmChooseWorkspace();
-            IJTXDataWorkspaceName ws94;
-            if (ws.ShowDialog(m_database, out ws94) != DialogResult.OK || ws94 == null)
+            frmChooseWorkspace workspaceDlg = new frmChooseWorkspace();
+            IJTXDataWorkspaceName workspaceName;
+            if (workspaceDlg.ShowDialog(m_database, out workspaceName) != DialogResult.OK || workspaceName == null)
             {
                 return;
             }
 
             IGxObject gxObject;
-            if (!showGxDialog(ws94, out gxObject))
+            if (!showGxDialog(workspaceName, out gxObject))
             {
                 return;
             }
@@ -158,9 +158,9 @@ namespace ESRI.ArcGIS.JTXUI
             // Its display name is workspace name, slash, dataset name, e.g. "WS1" and "Roads" give
             // "WS1/Roads".
             IJTXDatasetConditionConfiguration datasetConfig = new JTXDatasetConditionConfigurationClass();
-			datasetConfig.DatabaseID = ws94.DatabaseID;
+			datasetConfig.DatabaseID = workspaceName.DatabaseID;
 			datasetConfig.DatasetName = gxObject.Name;
-            datasetConfig.Name = ws94.Name + "/" + gxObject.Name;
+            datasetConfig.Name = workspaceName.Name + "/" + gxObject.Name;
 			datasetConfig.WhereConditions = new JTXAttributeConditionSetClass();
 			datasetConfig.ChangeFields = "*";
 			datasetConfig.ChangeCondition = jtxChangeCondition.IgnoreChanges;
@@ -175,11 +175,11 @@ namespace ESRI.ArcGIS.JTXUI
 		/// Opens the catalog's dataset browser on the workspace's location and gives back the
 		/// dataset picked; false on Cancel.
 		/// </summary>
-		private bool showGxDialog(IJTXDataWorkspaceName ws94, out IGxObject gxObject)
+		private bool showGxDialog(IJTXDataWorkspaceName workspaceName, out IGxObject gxObject)
 		{
 			IGxDialog gxDialog = new GxDialogClass();
-			gxDialog.Title = ws94.Name;
-			gxDialog.StartingLocation = m_database.GetDataWorkspace(ws94.DatabaseID).PathName;
+			gxDialog.Title = workspaceName.Name;
+			gxDialog.StartingLocation = m_database.GetDataWorkspace(workspaceName.DatabaseID).PathName;
 			IEnumGxObject selection;
 			gxObject = null;
 			if (gxDialog.DoModalOpen(Handle.ToInt32(), out selection))
@@ -298,7 +298,6 @@ namespace ESRI.ArcGIS.JTXUI
 
 			if (DialogResult == System.Windows.Forms.DialogResult.OK)
 			{
-				eval = (IJTXConditionEvaluator) m_datasetEvaluator;
 				return true;
 			}
 
